@@ -146,8 +146,8 @@ public class Bouboul_Controller : MonoBehaviour
 
     bool IsMoving()
     {
-        // Both x and z velocity must be nonzero. Movement along a single axis reads as not moving.
-        if (myAgent.velocity.x != 0 && myAgent.velocity.z != 0)
+        // A nonzero x or z velocity reads as moving, so movement along a single axis counts.
+        if (myAgent.velocity.x != 0 || myAgent.velocity.z != 0)
         {
             return true;
         }

@@ -13,7 +13,7 @@ public class CameraController : MonoBehaviour
         {
             Vector3 pos = transform.position;
             // A key or the cursor within 10 pixels of an edge pans the view. The q key and the
-            // left edge raise x, and d and the right edge lower it.
+            // left edge lower x, and d and the right edge raise it.
             if (Input.GetKey("z") || Input.mousePosition.y >= Screen.height - panBorderThickness)
             {
                 pos.z += panSpeed * Time.deltaTime;
@@ -24,11 +24,11 @@ public class CameraController : MonoBehaviour
             }
             if (Input.GetKey("q") || Input.mousePosition.x <= panBorderThickness)
             {
-                pos.x += panSpeed * Time.deltaTime;
+                pos.x -= panSpeed * Time.deltaTime;
             }
             if (Input.GetKey("d") || Input.mousePosition.x >= Screen.width - panBorderThickness)
             {
-                pos.x -= panSpeed * Time.deltaTime;
+                pos.x += panSpeed * Time.deltaTime;
             }
 
             // Clamps x to ±panLimit.x and z to ±panLimit.y.
