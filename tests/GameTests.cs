@@ -35,11 +35,13 @@ public class GameTests
         Assert.True(Vector3.Distance(expected, actual) <= within, $"{actual} is not near {expected}");
     int Count(string line) => Regex.Matches(printed.ToString(), "^" + Regex.Escape(line) + "\r?$", RegexOptions.Multiline).Count;
 
-    // Waits until no other unit or flag stands where the object is, as a player would, then drags it.
+    // Drags the object; a unit only once no other unit or flag stands where it is, as a player would wait.
+    // A flag stands taller than units, so it is reached at once.
     static void Drag(string name, Vector3 to)
     {
         Transform held = Body(name);
-        while (UnityEngine.Object.FindObjectsOfType<Grab>().Any(g => g.transform != held && Flat(g.transform.position, held.position) < 1.2f))
+        while (held.GetComponent<Bouboul_Controller>() != null
+            && UnityEngine.Object.FindObjectsOfType<Grab>().Any(g => g.transform != held && Flat(g.transform.position, held.position) < 1.2f))
         {
             Run("wait 0.1");
         }
@@ -130,11 +132,19 @@ public class GameTests
         Run("wait 0.04");
         Assert.Equal(-1f, blue.myAnimator.transform.localScale.x);
 
-        Vector3 before = blue.transform.position;
-        Run("wait 12");
-        Assert.NotEqual(before, blue.transform.position);
-        Assert.All(Manager.redBouboulList.Concat(Manager.yellowBouboulList).Append(blue), bou =>
-            Assert.True(Math.Abs(bou.transform.position.x) <= 5.01f && Math.Abs(bou.transform.position.z) <= 5.01f));
+        // A unit reaches each village point before the next, which comes 5 to 10 seconds later.
+        Bouboul_Controller red = Manager.redBouboulList[0];
+        int starts = 0;
+        bool moving = true;
+        for (int frame = 0; frame < 1100; frame++)
+        {
+            Run("wait 0.02");
+            starts += !moving && red.myAnimator.GetBool("isMoving") ? 1 : 0;
+            moving = red.myAnimator.GetBool("isMoving");
+            Assert.All(Manager.redBouboulList.Concat(Manager.yellowBouboulList), bou =>
+                Assert.True(Math.Abs(bou.transform.position.x) <= 5 && Math.Abs(bou.transform.position.z) <= 5));
+        }
+        Assert.InRange(starts, 2, 4);
     }
 
     [Fact]
@@ -143,7 +153,7 @@ public class GameTests
         Run("button StartGame");
         for (int i = 0; i < 7; i++) { Click("Red_Ressource"); }
         Assert.All(new[] { Manager.redBouboulList, Manager.blueBouboulList, Manager.yellowBouboulList }, list => Assert.Equal(3, list.Count));
-        Assert.Equal(0.85f, At("Lake").x == 0 ? 0 : GameObject.Find("Lake").transform.localScale.x, 3);
+        Assert.Equal(0.85f, GameObject.Find("Lake").transform.localScale.x, 3);
         for (int i = 0; i < 7; i++) { Click("Red_Ressource"); }
         Assert.Null(GameObject.Find("Yellow_Ressource"));
         for (int i = 0; i < 21; i++) { Click("Red_Ressource"); }
@@ -184,11 +194,11 @@ public class GameTests
         Run("button StartGame");
         Raise("Red", 0);
         Assert.Equal(0, Count("sound: Jambe 0.5"));
-        Drag("Red_Flag(Clone)", new Vector3(-12, 0, -12));
-        Drag("Red_Flag(Clone)", new Vector3(-12, 0, 8));
+        Drag("Red_Flag(Clone)", new Vector3(10, 0, -10));
+        Drag("Red_Flag(Clone)", new Vector3(-8, 0, 10));
         Assert.False(BouBoul_Manager.isBaby);
         Run("wait 8");
-        Assert.True(Flat(new Vector3(-12, 0, 8), Body("Red_Bouboule_prefab").position) < 6);
+        Assert.True(Flat(new Vector3(-8, 0, 10), Body("Red_Bouboule_prefab").position) < 6);
         Assert.Equal(1, Count("sound: Jambe 0.5"));
         Drag("Red_Flag(Clone)", new Vector3(3, 0, 3));
         Run("wait 12");

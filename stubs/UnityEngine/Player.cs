@@ -63,14 +63,11 @@ namespace UnityEngine
                 foreach (MonoBehaviour m in hit.collider.gameObject.components.OfType<MonoBehaviour>().ToArray()) { Call(m, "OnMouseDown"); }
             }
             foreach (NavMeshAgent agent in Object.FindObjectsOfType<NavMeshAgent>()) { agent.Walk(); }
-            foreach (var r in routines.ToArray())
+            // Coroutines of inactive or destroyed objects stop; the others resume once their wait is over.
+            foreach (var r in routines.ToArray().Where(r => !r.owner.gameObject.Live || time >= r.wakeAt))
             {
                 routines.Remove(r);
-                if (r.owner.gameObject.Live)
-                {
-                    if (time >= r.wakeAt) { Resume(r.owner, r.routine); }
-                    else { routines.Add(r); }
-                }
+                if (r.owner.gameObject.Live) { Resume(r.owner, r.routine); }
             }
             Trigger();
             foreach (GameObject o in destroying.ToArray())
