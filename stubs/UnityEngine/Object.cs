@@ -52,7 +52,6 @@ namespace UnityEngine
             Player.objects.Add(this);
         }
 
-        public bool activeSelf => activeState;
         // Active in the scene: itself and its parents active, not destroyed and not a prefab asset.
         internal bool Live => activeState && !Gone && !asset && (transform.parent is null || transform.parent.gameObject.Live);
         public void SetActive(bool value) => activeState = value;
