@@ -22,8 +22,11 @@ namespace UnityEngine
         static HashSet<string> keysWereHeld = new HashSet<string>();
 
         public static bool GetKey(string name) => keysHeld.Contains(name);
-        public static bool GetKeyDown(KeyCode key) =>
-            keysHeld.Contains(key.ToString().ToLowerInvariant()) && !keysWereHeld.Contains(key.ToString().ToLowerInvariant());
+        public static bool GetKeyDown(KeyCode key)
+        {
+            string name = key.ToString().ToLowerInvariant();
+            return keysHeld.Contains(name) && !keysWereHeld.Contains(name);
+        }
         public static bool GetMouseButtonDown(int button) => button == 0 && mouseHeld && !mouseWasHeld;
         public static bool GetMouseButtonUp(int button) => button == 0 && !mouseHeld && mouseWasHeld;
 
