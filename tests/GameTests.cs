@@ -29,7 +29,11 @@ public class GameTests
     static BouBoul_Manager Manager => UnityEngine.Object.FindObjectOfType<BouBoul_Manager>();
     static Vector3 At(string name) => GameObject.Find(name).transform.position;
     static Transform Body(string name) => GameObject.Find(name).GetComponentInChildren<BoxCollider>().transform;
-    static string Screen(Vector3 world) => $"{Math.Round(Host.ToScreen(world).x)} {Math.Round(Host.ToScreen(world).y)}";
+    static string Screen(Vector3 world)
+    {
+        Vector3 pixel = Host.ToScreen(world);
+        return $"{Math.Round(pixel.x)} {Math.Round(pixel.y)}";
+    }
     static float Flat(Vector3 a, Vector3 b) => Vector3.Distance(new Vector3(a.x, 0, a.z), new Vector3(b.x, 0, b.z));
     static void Near(Vector3 expected, Vector3 actual, float within = 0.01f) =>
         Assert.True(Vector3.Distance(expected, actual) <= within, $"{actual} is not near {expected}");

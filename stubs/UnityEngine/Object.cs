@@ -1,10 +1,8 @@
 // Stand-in for the Unity engine: Object, GameObject, Component, MonoBehaviour and Transform, with only the
 // members that the game's scripts call and those the host needs to build a scene.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 #pragma warning disable 660, 661
 namespace UnityEngine
@@ -71,10 +69,9 @@ namespace UnityEngine
         // Calls the method of that name, private ones too, on each of the object's scripts.
         public void SendMessage(string methodName, object value)
         {
-            foreach (Component c in components.ToArray())
+            foreach (MonoBehaviour m in components.OfType<MonoBehaviour>().ToArray())
             {
-                c.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    ?.Invoke(c, new[] { value });
+                Player.Call(m, methodName, value);
             }
         }
 

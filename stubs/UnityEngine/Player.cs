@@ -125,7 +125,7 @@ namespace UnityEngine
 
         // Calls the script's method of that name, if it has one, while its object is active; only Awake and
         // Start come before Start.
-        static void Call(MonoBehaviour m, string name, params object[] args)
+        internal static void Call(MonoBehaviour m, string name, params object[] args)
         {
             if (!m.gameObject.Live || (!m.started && name != "Awake" && name != "Start"))
             {
