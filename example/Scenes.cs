@@ -36,8 +36,9 @@ public static class Scenes
 
         GameObject manager = new GameObject("BouBoul_Manager");
         manager.AddComponent<BouBoul_Manager>();
-        Add<UnitManager>(manager, "rayLength", 100f, "units", (LayerMask)(1 << UnitsLayer), "take", Texture("take"));
+        // The cursor skin comes first, so that a unit's take cursor replaces the click cursor.
         Sounds(manager);
+        Add<UnitManager>(manager, "rayLength", 100f, "units", (LayerMask)(1 << UnitsLayer), "take", Texture("take"));
 
         // Per colour: the prefab asset that spawners and pets copy, the live unit that NaturalRessources copies,
         // and one more baby.

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Build site. A click starts the building picked by buildingRef. Yellow units that walk in are
-/// consumed as builders.
+/// Build site. A click starts the building picked by buildingRef. Yellow units that walk in before
+/// it is finished are consumed as builders.
 /// </summary>
 public class BuildableSlots : MonoBehaviour
 {
@@ -81,11 +81,12 @@ public class BuildableSlots : MonoBehaviour
 
     public void OnTriggerEnter(Collider other)
     {
-        if (other.tag == "Bouboul")
+        if (other.tag == "Bouboul" && buildingOnIt == false)
         {
             if (other.gameObject.GetComponent<Bouboul_Controller>().color == "yellow")
             {
                 builders += 1;
+                FindObjectOfType<BouBoul_Manager>().yellowBouboulList.Remove(other.gameObject.GetComponent<Bouboul_Controller>());
                 // Destroys the parent of the tagged collider, so the unit's collider must sit on a
                 // child of the unit root.
                 Destroy(other.gameObject.transform.parent.gameObject);

@@ -40,12 +40,15 @@ public class Carry : MonoBehaviour
             }
 
             // While the object is lifted and this unit is near it, the unit is ordered toward
-            // villageCoord every frame.
+            // villageCoord every frame. The pickup sound plays once, when it starts carrying.
             if (Vector3.Distance(transform.position, target.transform.position) < 4 && objectToC.carry == true)
             {
                 myController.Ordre(objectToC.villageCoord, false);
+                if (carry == false)
+                {
+                    AudioManager.Instance.PlaySound(AudioManager.Instance.Prendre, 0.1f);
+                }
                 carry = true;
-                AudioManager.Instance.PlaySound(AudioManager.Instance.Prendre, 0.1f);
             }
             else
             {
@@ -53,10 +56,12 @@ public class Carry : MonoBehaviour
             }
 
             // Exact equality holds because ObjectToCarry snaps to villageCoord on arrival. The
-            // unit is then released to wander.
+            // unit then leaves the carrier list and is released to wander.
             if (objectToC.transform.position == objectToC.villageCoord)
             {
                 myController.Stop();
+                objectToC.carryList.Remove(this);
+                oneShot = false;
                 target = null;
                 objectToC = null;
             }

@@ -11,13 +11,13 @@ public class CursorSkin : MonoBehaviour
         Cursor.SetCursor(standard, hotSpot, cursorMode);
     }
 
-    private void FixedUpdate()
+    private void Update()
     {
         Vector2 hotspot = new Vector2(0, 0);
         if (Input.GetMouseButtonDown(0))
         {
             // Uses the click cursor with a zero hotspot. The return skips the release check this
-            // step.
+            // frame.
             Cursor.SetCursor(click, hotspot, cursorMode);
             AudioManager.Instance.PlaySound(AudioManager.Instance.Click,0.5f);
             return;

@@ -35,6 +35,7 @@ public class SpawnFlag : MonoBehaviour
                     myManager.firstflag();
                 }
                 Instantiate(redflagG, new Vector3(0, 1.5f, -3), Quaternion.identity);
+                myManager.redBouboulList.Remove(other.gameObject.GetComponent<Bouboul_Controller>());
                 // Destroys the parent, so the tagged collider is expected to sit on a child of the
                 // creature's root object.
                 Destroy(other.gameObject.transform.parent.gameObject);
@@ -49,6 +50,7 @@ public class SpawnFlag : MonoBehaviour
                     myManager.firstflag();
                 }
                 Instantiate(blueflagG, new Vector3(0, 1.5f, -3), Quaternion.identity);
+                myManager.blueBouboulList.Remove(other.gameObject.GetComponent<Bouboul_Controller>());
                 Destroy(other.gameObject.transform.parent.gameObject);
                 blueflag = false;
                 AudioManager.Instance.PlaySound(AudioManager.Instance.Bras);
@@ -60,6 +62,7 @@ public class SpawnFlag : MonoBehaviour
                     myManager.firstflag();
                 }
                 Instantiate(yellowflagG, new Vector3(0, 1.5f, -3), Quaternion.identity);
+                myManager.yellowBouboulList.Remove(other.gameObject.GetComponent<Bouboul_Controller>());
                 Destroy(other.gameObject.transform.parent.gameObject);
                 yellowflag = false;
                 AudioManager.Instance.PlaySound(AudioManager.Instance.Bras);

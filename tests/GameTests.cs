@@ -249,7 +249,7 @@ public class GameTests
         Drag("Red_Flag(Clone)", At("Poule"));
         Run("wait 20");
         Assert.Null(GameObject.Find("Poule"));
-        Assert.Equal(4, Manager.redBouboulList.Count);
+        Assert.Equal(3, Manager.redBouboulList.Count);
         Assert.Equal(5, Count("sound: Combat 0.5"));
         Assert.Equal(5, Count("sound: Poule 0.1"));
         Assert.True(Manager.redBouboulList[0].myAnimator.GetBool("hit"));
@@ -260,6 +260,8 @@ public class GameTests
     {
         DeliverHammer();
         Near(new Vector3(12, 2.5f, -10), At("Hammer"));
+        // The three carriers play the pickup sound when they start carrying, not every frame of the trip.
+        Assert.InRange(Count("sound: Prendre 0.1"), 3, 9);
         Assert.True(GameObject.Find("Hammer").GetComponent<Hammer>().usable);
         Run("wait 10");
         Assert.All(Manager.blueBouboulList.Where(b => b != null), b => Assert.True(Flat(new Vector3(0, 0, 0), b.transform.position) < 7.1f));
@@ -301,7 +303,7 @@ public class GameTests
         Assert.Equal(2, Count("sound: Construct 0.5"));
         BuildableSlots site = UnityEngine.Object.FindObjectOfType<BuildableSlots>();
         Assert.Equal(3, site.builders);
-        Assert.All(Manager.yellowBouboulList, bou => Assert.True(bou == null));
+        Assert.Empty(Manager.yellowBouboulList);
         Assert.NotNull(GameObject.Find("Yellow_House"));
         Assert.Null(GameObject.Find("Wip"));
     }
@@ -313,6 +315,11 @@ public class GameTests
         int before = Manager.yellowBouboulList.Count;
         Run("wait 10.1");
         Assert.Equal(before + 1, Manager.yellowBouboulList.Count);
+        // A unit sent into the finished building is no builder, and stays.
+        Drag("Yellow_Flag(Clone)", At("BuildSlot"));
+        Run("wait 8");
+        Assert.Equal(3, UnityEngine.Object.FindObjectOfType<BuildableSlots>().builders);
+        Assert.True(Flat(At("BuildSlot"), Manager.yellowBouboulList[0].transform.position) < 6);
         Run("wait 600");
         Assert.Equal(before + 50, Manager.yellowBouboulList.Count);
     }
