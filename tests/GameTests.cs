@@ -264,7 +264,7 @@ public class GameTests
         Assert.InRange(Count("sound: Prendre 0.1"), 3, 9);
         Assert.True(GameObject.Find("Hammer").GetComponent<Hammer>().usable);
         Run("wait 10");
-        Assert.All(Manager.blueBouboulList.Where(b => b != null), b => Assert.True(Flat(new Vector3(0, 0, 0), b.transform.position) < 7.1f));
+        Assert.All(Manager.blueBouboulList, b => Assert.True(Flat(new Vector3(0, 0, 0), b.transform.position) < 7.1f));
         Drag("Blue_Flag(Clone)", At("Grotte"));
         ObjectToCarry grotte = GameObject.Find("Grotte").GetComponent<ObjectToCarry>();
         for (int i = 0; i < 1000 && !grotte.carry; i++) { Run("wait 0.02"); }
