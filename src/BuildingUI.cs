@@ -9,7 +9,7 @@ public class BuildingUI : MonoBehaviour
         // underneath.
         if (Physics.Raycast(Camera.main.ScreenToWorldPoint(mousePos), Camera.main.transform.forward, out RaycastHit hit, 1000f))
         {
-            transform.position = hit.point + new Vector3(0, 0);
+            transform.position = hit.point;
         }
     }
 }
