@@ -13,12 +13,11 @@ public class CursorSkin : MonoBehaviour
 
     private void Update()
     {
-        Vector2 hotspot = new Vector2(0, 0);
         if (Input.GetMouseButtonDown(0))
         {
             // Uses the click cursor with a zero hotspot. The return skips the release check this
             // frame.
-            Cursor.SetCursor(click, hotspot, cursorMode);
+            Cursor.SetCursor(click, Vector2.zero, cursorMode);
             AudioManager.Instance.PlaySound(AudioManager.Instance.Click,0.5f);
             return;
         }

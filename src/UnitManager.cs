@@ -9,15 +9,13 @@ public class UnitManager : MonoBehaviour
     public CursorMode cursorMode;
     void Update()
     {
-        var hotSpot = Vector2.zero;
-
         if (Input.GetMouseButtonDown(0))
         {
             // Only colliders on the units layers within rayLength count; with the default length
             // of zero nothing is hit.
             if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out RaycastHit hit, rayLength, units))
             {
-                Cursor.SetCursor(take, hotSpot, cursorMode);
+                Cursor.SetCursor(take, Vector2.zero, cursorMode);
                 lastgrab = hit.collider.gameObject.GetComponent<Grab>();
                 lastgrab.isGrabbed = true;
                 AudioManager.Instance.PlaySound(AudioManager.Instance.Main);
