@@ -42,8 +42,8 @@ public static class Scenes
 
         // Per colour: the prefab asset that spawners and pets copy, the live unit that NaturalRessources copies,
         // and one more baby.
-        GameObject[] prefabs = new GameObject[3];
-        for (int i = 0; i < 3; i++)
+        GameObject[] prefabs = new GameObject[colors.Length];
+        for (int i = 0; i < colors.Length; i++)
         {
             prefabs[i] = Unit(colors[i], "", new Vector3(0, 0, 0));
             Player.Prefab(prefabs[i]);
@@ -70,8 +70,8 @@ public static class Scenes
 
         // The build slot, hidden until a colour is chosen in the hammer's menu: one house a colour, each a spawner.
         GameObject slot = Box(Place("BuildSlot", new Vector3(0, 0, -14)), new Vector3(10, 2, 10), BuildZoneLayer, 1);
-        GameObject[] houses = new GameObject[3];
-        for (int i = 0; i < 3; i++)
+        GameObject[] houses = new GameObject[colors.Length];
+        for (int i = 0; i < colors.Length; i++)
         {
             houses[i] = Place(Capital(colors[i]) + "_House", slot.transform.position, slot.transform);
             Add<Spawner>(houses[i], colors[i], true, colors[i] + "Bouboule", prefabs[i]);
